@@ -3,7 +3,7 @@
 # missing, and runs it in data/: ./start.sh add COUNTRY | copy ID | view ID | edit ID | delete ID
 set -e
 cd "$(dirname "$0")"
-dotnet build src -v q -nologo -clp:NoSummary
+dotnet build src -v q -nologo
 cd data
 [ -f 'windows\TimeZones.db' ] || sqlite3 'windows\TimeZones.db' < TimeZones.sql
 [ -f 'windows\2330fc3c_manila' ] || sqlite3 'windows\2330fc3c_manila' < cities.sql
