@@ -95,9 +95,10 @@ namespace WeatherCityEditor.Tests
 			Zones(form).SelectedIndex = Zones(form).FindStringExact(Eastern);
 			form.Menu.MenuItems[0].PerformClick();
 
+			List<string> rows = Rows();
 			Assert.True(form.IsDisposed);
-			Assert.Equal(6, Rows().Count);
-			Assert.Equal("6|Albany||NY|United States|0|0|NAM|US|NY|ALBANY|-300|35", Rows()[5]);
+			Assert.Equal(6, rows.Count);
+			Assert.Equal("6|Albany||NY|United States|0|0|NAM|US|NY|ALBANY|-300|35", rows[5]);
 		}
 
 		[Fact]
