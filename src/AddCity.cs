@@ -373,7 +373,6 @@ namespace PPC_Manila_2._1_Weather_City_Editor_v1._0
 		/// </summary>
 		private void menuItem1_Click(object sender, System.EventArgs e)
 		{
-			int iRetVal;
 			// An empty connection string saves nothing and leaves the form open.
 			if (this.msConnectString.Length == 0)
 			{
@@ -437,18 +436,15 @@ namespace PPC_Manila_2._1_Weather_City_Editor_v1._0
 			TimeZoneEntry entry = (TimeZoneEntry)this.comboBoxTimeZone.SelectedItem;
 
 			cmd.Parameters.Add(pParamTimezone);
-			iRetVal = int.Parse(entry.Offset.ToString());
-			cmd.Parameters[@"@pTimezone"].Value = iRetVal;
+			cmd.Parameters[@"@pTimezone"].Value = entry.Offset;
 
 			cmd.Parameters.Add(pParamMsid);
-			iRetVal = int.Parse(entry.Index.ToString());
-			cmd.Parameters[@"@pMsid"].Value = iRetVal;
+			cmd.Parameters[@"@pMsid"].Value = entry.Index;
 
 			if (this.Mode == 3)
 			{
 				cmd.Parameters.Add(pParamRowid);
-				iRetVal = this.Rowid;
-				cmd.Parameters[@"@pRowid"].Value = iRetVal;
+				cmd.Parameters[@"@pRowid"].Value = this.Rowid;
 			}
 
 			cmd.ExecuteNonQuery();
