@@ -300,12 +300,12 @@ namespace PPC_Manila_2._1_Weather_City_Editor_v1._0
 		/// </summary>
 		private void AddCity_Load(object sender, System.EventArgs e)
 		{
-			SQLiteConnection dboORD;
-			dboORD = new SQLiteConnection("data source=\"windows\\TimeZones.db\";Page Size=4096");
+			SQLiteConnection dbTimeZones;
+			dbTimeZones = new SQLiteConnection("data source=\"windows\\TimeZones.db\";Page Size=4096");
 
 			SQLiteDataAdapter daTZ = new SQLiteDataAdapter();
-			daTZ.SelectCommand = new SQLiteCommand("select * from TimeZones order by name", dboORD);
-			dboORD.Open();
+			daTZ.SelectCommand = new SQLiteCommand("select * from TimeZones order by name", dbTimeZones);
+			dbTimeZones.Open();
 			DataSet dsTZ = new DataSet();
 			daTZ.Fill(dsTZ);
 			int cnt = dsTZ.Tables["Table"].Rows.Count;
@@ -330,7 +330,7 @@ namespace PPC_Manila_2._1_Weather_City_Editor_v1._0
 			{
 				this.comboBoxTimeZone.SelectedIndex = iTarget;
 			}
-			dboORD.Close();
+			dbTimeZones.Close();
 
 			// The state box is shown only for these two countries. Elsewhere it is hidden but
 			// still receives State in modes 1 to 3, so that value is saved unchanged.
@@ -378,9 +378,9 @@ namespace PPC_Manila_2._1_Weather_City_Editor_v1._0
 			{
 				return;
 			}
-			SQLiteConnection dbGRD;
-			dbGRD = new SQLiteConnection(this.msConnectString);
-			dbGRD.Open();
+			SQLiteConnection dbCities;
+			dbCities = new SQLiteConnection(this.msConnectString);
+			dbCities.Open();
 			SQLiteParameter pParamCityName = new SQLiteParameter("@pCityName");
 			SQLiteParameter pParamState = new SQLiteParameter("@pState");
 			SQLiteParameter pParamCountry = new SQLiteParameter("@pCountry");
@@ -391,8 +391,8 @@ namespace PPC_Manila_2._1_Weather_City_Editor_v1._0
 			SQLiteParameter pParamMsid = new SQLiteParameter("@pMsid", DbType.Int32);
 			SQLiteParameter pParamRowid = new SQLiteParameter("@pRowid", DbType.Int32);
 
-			SQLiteCommand cmd = new SQLiteCommand(dbGRD);
-			cmd.Transaction = dbGRD.BeginTransaction();
+			SQLiteCommand cmd = new SQLiteCommand(dbCities);
+			cmd.Transaction = dbCities.BeginTransaction();
 			if (this.Mode == 3)
 			{
 				cmd.CommandText = "update cities set " + 
@@ -453,7 +453,7 @@ namespace PPC_Manila_2._1_Weather_City_Editor_v1._0
 			cmd.CommandText = "Vacuum";
 			cmd.ExecuteNonQuery();
 
-			dbGRD.Close();
+			dbCities.Close();
 
 			this.Close();
 		}

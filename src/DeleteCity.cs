@@ -222,13 +222,13 @@ namespace PPC_Manila_2._1_Weather_City_Editor_v1._0
 		/// </summary>
 		private void menuItem1_Click(object sender, System.EventArgs e)
 		{
-			SQLiteConnection dbGRD;
-			dbGRD = new SQLiteConnection(this.msConnectString);
-			dbGRD.Open();
+			SQLiteConnection dbCities;
+			dbCities = new SQLiteConnection(this.msConnectString);
+			dbCities.Open();
 			
 
-			SQLiteCommand cmd = new SQLiteCommand(dbGRD);
-			cmd.Transaction = dbGRD.BeginTransaction();
+			SQLiteCommand cmd = new SQLiteCommand(dbCities);
+			cmd.Transaction = dbCities.BeginTransaction();
 			cmd.CommandText = "delete from cities where id = @pId";
 			SQLiteParameter pParamId = new SQLiteParameter("@pId", DbType.Int32);
 			cmd.Parameters.Add(pParamId);
@@ -244,7 +244,7 @@ namespace PPC_Manila_2._1_Weather_City_Editor_v1._0
 			cmd.ExecuteNonQuery();
 
 
-			dbGRD.Close();
+			dbCities.Close();
 			this.Close();
 		}
 	}

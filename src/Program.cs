@@ -45,15 +45,15 @@ namespace PPC_Manila_2._1_Weather_City_Editor_v1._0
 				return null;
 			}
 
-			SQLiteConnection dbGRD;
-			dbGRD = new SQLiteConnection(msConnectString);
-			SQLiteCommand cmd = new SQLiteCommand("select cityName, state, country, accuweatherCode, msid from cities where id = @pId", dbGRD);
+			SQLiteConnection dbCities;
+			dbCities = new SQLiteConnection(msConnectString);
+			SQLiteCommand cmd = new SQLiteCommand("select cityName, state, country, accuweatherCode, msid from cities where id = @pId", dbCities);
 			cmd.Parameters.Add(new SQLiteParameter("@pId", DbType.Int32));
 			cmd.Parameters[@"@pId"].Value = iId;
 			DataTable dtCity = new DataTable();
-			dbGRD.Open();
+			dbCities.Open();
 			new SQLiteDataAdapter(cmd).Fill(dtCity);
-			dbGRD.Close();
+			dbCities.Close();
 			if (dtCity.Rows.Count == 0)
 			{
 				Console.Error.WriteLine("no city has id " + iId);
