@@ -373,8 +373,8 @@ namespace PPC_Manila_2._1_Weather_City_Editor_v1._0
 		/// </summary>
 		private void menuItem1_Click(object sender, System.EventArgs e)
 		{
-			// An empty connection string saves nothing and leaves the form open.
-			if (this.msConnectString.Length == 0)
+			// An empty connection string, or no time zone chosen, saves nothing and leaves the form open.
+			if ((this.msConnectString.Length == 0) || (this.comboBoxTimeZone.SelectedItem == null))
 			{
 				return;
 			}

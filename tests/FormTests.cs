@@ -92,6 +92,9 @@ namespace WeatherCityEditor.Tests
 			Find(form, "textBoxCity").Text = "Albany";
 			Find(form, "textBoxState").Text = "NY";
 			Find(form, "textBoxWeatherCode").Text = "NAM|US|NY|ALBANY";
+			form.Menu.MenuItems[0].PerformClick();
+			Assert.False(form.IsDisposed);
+			Assert.Equal(5, Rows().Count);
 			Zones(form).SelectedIndex = Zones(form).FindStringExact(Eastern);
 			form.Menu.MenuItems[0].PerformClick();
 
